@@ -392,7 +392,7 @@ public static class Util
 
     public static bool IsEnglish(string text)
     {
-        System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"^[a-zA-Z0-9\s\p{P}]-%*$");
+        System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"^[a-zA-Z0-9\s\p{P}-%]*$");
 
         for (int i = 0; i < text.Length; i++)
         {
