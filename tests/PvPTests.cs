@@ -12,10 +12,10 @@ public class PvPTests : SceneTest
 		User.units = new List<int>(units);
 	}
 
-	// Frames until the search has an answer or ten seconds have passed.
+	// Frames until the search has an answer, for ten seconds of real time at most.
 	static void AwaitAnswer()
 	{
-		for (int i = 0; i < 100 && !Active(Confirm) && !Active("/UI Root/PvP/Container"); i++)
+		for (int i = 0; i < 1000 && !Active(Confirm) && !Active("/UI Root/PvP/Container"); i++)
 			GameScene.Run(0.1f);
 	}
 

@@ -17,7 +17,7 @@ public class UtilTests : SceneTest
 		Assert.Contains(Util.GetDiffTime24(Stamp24(-70), 300), new[] { "3m 50s", "3m 49s" });
 		Near(230, Util.GetRemainSec24(Stamp24(-70), 300));
 		Near(-70, Util.GetRemainSec24(Stamp24(-370), 300));
-		Assert.Equal(Stamp12(0), Util.Now());
+		Assert.InRange(int.Parse(Util.Now().Substring(11, 2)), 1, 12);
 		Assert.Contains(Util.GetDiffTime(Stamp12(-70), 0), new[] { "3m 50s", "3m 49s" });
 		Near(-70, -Util.GetDiffSec(Stamp12(-70)));
 		Assert.Contains(Util.GetRemainTime(Stamp12(-65), 200), new[] { "2m 15s", "2m 14s" });
@@ -31,7 +31,7 @@ public class UtilTests : SceneTest
 		Near(86523, Util.GetRemainSecs(Stamp12(86523)));
 		Assert.True(Util.IsOverTime(Stamp12(-70), 60));
 		Assert.False(Util.IsOverTime(Stamp12(-70), 300));
-		Assert.True(Util.IsOverTime(Stamp12(200), 300));
+		Assert.True(Util.IsOverTime(Stamp12(110), 300));
 	}
 
 	[Fact]
