@@ -41,10 +41,14 @@ public static class GameScene
 	static void Widgets(MonoBehaviour owner, string path)
 	{
 		foreach (FieldInfo field in owner.GetType().GetFields())
-			if (field.GetValue(owner) == null && field.FieldType == typeof(UILabel))
+		{
+			if (field.GetValue(owner) != null)
+				continue;
+			if (field.FieldType == typeof(UILabel))
 				field.SetValue(owner, Add<UILabel>(path + "/" + field.Name));
-			else if (field.GetValue(owner) == null && field.FieldType == typeof(UISprite))
+			else if (field.FieldType == typeof(UISprite))
 				field.SetValue(owner, Add<UISprite>(path + "/" + field.Name));
+		}
 	}
 
 	// A popup's root at "/UI Root/Popup/name" holds the component and starts closed; its

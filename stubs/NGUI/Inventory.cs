@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class InvBaseItem
 {
-	public enum Slot { None, Weapon, Shield, Body, Boots }
+	public enum Slot { None, Weapon, Shield }
 
 	public int id;
 	public string name;
@@ -43,7 +43,7 @@ public class InvDatabase : MonoBehaviour
 
 public class InvEquipment : MonoBehaviour
 {
-	InvGameItem[] items = new InvGameItem[5];
+	InvGameItem[] items = new InvGameItem[3];
 
 	public InvGameItem Equip(InvGameItem item) { return Replace(item.baseItem.slot, item); }
 

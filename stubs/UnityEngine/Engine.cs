@@ -70,7 +70,7 @@ namespace UnityEngine
 		public static string deviceName = Environment.MachineName;
 	}
 
-	public enum SystemLanguage { English, Japanese, Korean }
+	public enum SystemLanguage { English, Japanese }
 
 	public enum TextureFormat { RGBA32 }
 
