@@ -398,7 +398,7 @@ public class PopupUpgrade : SingletonMono<PopupUpgrade>
 
 	public bool IsOpen()
 	{
-		GameObject popup = GameObject.Find("/UI Root/Popup/PopupUpgrade");
+		GameObject popup = gameObject;
 		return popup.activeSelf;
 	}
 }

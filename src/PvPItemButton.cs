@@ -115,14 +115,13 @@ public class PvPItemButton : MonoBehaviour
 
 	void OnOpponentFoundEvent(UserData opponent)
 	{
+		WWWManager.opponentFoundEvent -= OnOpponentFoundEvent;
 		if (opponent != null)
 		{
 			Singleton<DataManager>.Instance.userData.SetLastPvPDateNow();
 
 			Singleton<DataManager>.Instance.opponentUserData = opponent;
 			UIManager.Instance.ShowPvPContainer(this);
-			// Unsubscribed only when an opponent is found; on null the handler stays subscribed.
-			WWWManager.opponentFoundEvent -= OnOpponentFoundEvent;
 		}
 		else
 		{

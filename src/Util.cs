@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
@@ -113,7 +114,10 @@ public static class Util
 		}
 	}
 
-    public static void UIWidgetHeightSizeTo(UISprite sprite, int height, float runTime)
+    /// <summary>
+    /// A coroutine: shrinks sprite to height over runTime seconds, eased, a pixel at a time.
+    /// </summary>
+    public static IEnumerator UIWidgetHeightSizeTo(UISprite sprite, int height, float runTime)
     {
         Vector2 startPos = new Vector2(0f, sprite.height);
         Vector2 endPos = new Vector2(0f, height);
@@ -129,13 +133,14 @@ public static class Util
             acumTime += Time.deltaTime;
             calcPos = Interpolate.EaseInOutCubic(0, diffYPos, acumTime / runTime);
             diffPos = calcPos - prevDiffPos;
-            prevDiffPos = diffPos;
-            lastPos = diffPos;
-            if (lastPos > 1)
+            prevDiffPos = calcPos;
+            lastPos += diffPos;
+            while (lastPos >= 0.5f)
             {
                 sprite.height = sprite.height - 1;
                 lastPos--;
             }
+            yield return null;
         }
     }
 
@@ -214,14 +219,10 @@ public static class Util
     #endregion
 
 
-    #region 12시간 시간 비교
-    /// <summary>
-    /// hh is the 12-hour clock and no AM/PM marker is written, so 14:05 is stored as 02:05; compare
-    /// these stamps only with other Now() stamps.
-    /// </summary>
+    #region 시간 비교
     public static string Now()
     {
-        return System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+        return System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
     }
 
     public static string GetDiffTime(string time, int totalSec)

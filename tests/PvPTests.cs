@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -87,5 +88,6 @@ public class PvPTests : SceneTest
 		Assert.False(GameManager.Instance.searchingOpponent);
 		Assert.True(Find<UIButton>(Button).isEnabled);
 		Assert.True(User.CanPvP());
+		Assert.Null(typeof(WWWManager).GetField("opponentFoundEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
 	}
 }

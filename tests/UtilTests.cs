@@ -5,7 +5,6 @@ using Xunit;
 public class UtilTests : SceneTest
 {
 	static string Stamp24(int seconds) { return DateTime.Now.AddSeconds(seconds).ToString("yyyy-MM-dd HH:mm:ss"); }
-	static string Stamp12(int seconds) { return DateTime.Now.AddSeconds(seconds).ToString("yyyy-MM-dd hh:mm:ss"); }
 
 	// A second may pass between making a stamp and reading it.
 	static void Near(int expected, int actual) { Assert.InRange(actual, expected - 1, expected); }
@@ -17,21 +16,21 @@ public class UtilTests : SceneTest
 		Assert.Contains(Util.GetDiffTime24(Stamp24(-70), 300), new[] { "3m 50s", "3m 49s" });
 		Near(230, Util.GetRemainSec24(Stamp24(-70), 300));
 		Near(-70, Util.GetRemainSec24(Stamp24(-370), 300));
-		Assert.InRange(int.Parse(Util.Now().Substring(11, 2)), 1, 12);
-		Assert.Contains(Util.GetDiffTime(Stamp12(-70), 0), new[] { "3m 50s", "3m 49s" });
-		Near(-70, -Util.GetDiffSec(Stamp12(-70)));
-		Assert.Contains(Util.GetRemainTime(Stamp12(-65), 200), new[] { "2m 15s", "2m 14s" });
-		Assert.Equal("0s", Util.GetRemainTime(Stamp12(60), 200));
-		Assert.True(Util.IsElapseTime(Stamp12(-70), 60));
-		Assert.False(Util.IsElapseTime(Stamp12(-70), 300));
-		Assert.True(Util.IsElapseTime(Stamp12(60), 300));
+		Near(43270, Util.GetDiffSec(Stamp24(-43270)));
+		Assert.Contains(Util.GetDiffTime(Stamp24(-70), 0), new[] { "3m 50s", "3m 49s" });
+		Near(-70, -Util.GetDiffSec(Stamp24(-70)));
+		Assert.Contains(Util.GetRemainTime(Stamp24(-65), 200), new[] { "2m 15s", "2m 14s" });
+		Assert.Equal("0s", Util.GetRemainTime(Stamp24(60), 200));
+		Assert.True(Util.IsElapseTime(Stamp24(-70), 60));
+		Assert.False(Util.IsElapseTime(Stamp24(-70), 300));
+		Assert.True(Util.IsElapseTime(Stamp24(60), 300));
 		Assert.Equal("2026-01-01 13:01:30", Util.GetAddedTime("2026-01-01 13:00:00", 90));
-		Assert.True(Util.IsOverTime(Stamp12(-10)));
-		Assert.False(Util.IsOverTime(Stamp12(60)));
-		Near(86523, Util.GetRemainSecs(Stamp12(86523)));
-		Assert.True(Util.IsOverTime(Stamp12(-70), 60));
-		Assert.False(Util.IsOverTime(Stamp12(-70), 300));
-		Assert.True(Util.IsOverTime(Stamp12(110), 300));
+		Assert.True(Util.IsOverTime(Stamp24(-10)));
+		Assert.False(Util.IsOverTime(Stamp24(60)));
+		Near(86523, Util.GetRemainSecs(Stamp24(86523)));
+		Assert.True(Util.IsOverTime(Stamp24(-70), 60));
+		Assert.False(Util.IsOverTime(Stamp24(-70), 300));
+		Assert.True(Util.IsOverTime(Stamp24(110), 300));
 	}
 
 	[Fact]
@@ -92,6 +91,14 @@ public class UtilTests : SceneTest
 		Util.DestroyChild(field);
 		Host.Frame(0.1f);
 		Assert.Empty(Children("/Field"));
+
+		UISprite bar = GameScene.Node("/UI Root/Bar").AddComponent<UISprite>();
+		bar.height = 100;
+		UIManager.Instance.StartCoroutine(Util.UIWidgetHeightSizeTo(bar, 40, 0.5f));
+		Host.Frame(0.1f);
+		Assert.InRange(bar.height, 41, 98);
+		GameScene.Run(0.5f);
+		Assert.Equal(40, bar.height);
 	}
 
 	[Fact]
