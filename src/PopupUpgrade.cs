@@ -74,11 +74,11 @@ public class PopupUpgrade : SingletonMono<PopupUpgrade>
 	// Update is called once per frame
 	void Update () 
 	{
-		// Forced every frame so these buttons stay on layer 8 even after other code relayers the
-		// popup.
-		addButton.gameObject.layer = 8;
-		subButton.gameObject.layer = 8;
-		closeButton.gameObject.layer = 8;
+		// Forced every frame so these buttons stay on the Popup layer even after other code
+		// relayers the popup.
+		addButton.gameObject.layer = (int)LayerType.Popup;
+		subButton.gameObject.layer = (int)LayerType.Popup;
+		closeButton.gameObject.layer = (int)LayerType.Popup;
 	}
 
 	// 버튼을 클릭해서 강화창을 띄운다.
@@ -398,7 +398,6 @@ public class PopupUpgrade : SingletonMono<PopupUpgrade>
 
 	public bool IsOpen()
 	{
-		GameObject popup = gameObject;
-		return popup.activeSelf;
+		return gameObject.activeSelf;
 	}
 }
