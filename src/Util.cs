@@ -119,8 +119,6 @@ public static class Util
     /// </summary>
     public static IEnumerator UIWidgetHeightSizeTo(UISprite sprite, int height, float runTime)
     {
-        Vector2 startPos = new Vector2(0f, sprite.height);
-        Vector2 endPos = new Vector2(0f, height);
         float diffYPos = sprite.height - height;
 
         float acumTime = 0f;
@@ -154,7 +152,7 @@ public static class Util
     public static void AddClickEventToUIManager(GameObject sender, string callback)
     {
 		// 1.클래스의 인스턴스, 2.메서드의 이름
-		EventDelegate ed = new EventDelegate(SingletonMono<UIManager>.Instance.gameObject.GetComponent<UIManager>(), callback);
+		EventDelegate ed = new EventDelegate(SingletonMono<UIManager>.Instance, callback);
         // The named UIManager method receives the clicked object as its one GameObject argument.
         EventDelegate.Parameter param = new EventDelegate.Parameter();
         param.obj = sender;
@@ -521,8 +519,8 @@ public static class Util
         // rebuilds the other levels from it.
         var result = new Texture2D(targetWidth, targetHeight, source.format, true);
         var rpixels = result.GetPixels(0);
-        var incX = (1.0f / (float)targetWidth);
-        var incY = (1.0f / (float)targetHeight);
+        var incX = (1.0f / targetWidth);
+        var incY = (1.0f / targetHeight);
         
         for (int index = 0; index < rpixels.Length; index++)
         {

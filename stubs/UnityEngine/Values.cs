@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	public record struct Vector2(float x, float y);
-
 	public record struct Vector3(float x, float y, float z)
 	{
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
