@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class EngineJobsTests : SceneTest
+public class EngineScriptTests : SceneTest
 {
 	[Fact]
 	public void AutoDestroyRemovesTheObjectOnTheFrameAfterItsTime()
