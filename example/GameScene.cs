@@ -214,8 +214,9 @@ public static class GameScene
 	// label shows.
 	public static void Print()
 	{
-		UserData user = Singleton<DataManager>.Instance.userData;
-		Console.WriteLine(string.Format("Player: jewel {0}, gold {1}, heart {2}; {3} slots, units {4}; items {5}", user.assets[0], user.assets[1], user.assets[2],
+		DataManager data = Singleton<DataManager>.Instance;
+		UserData user = data.userData;
+		Console.WriteLine(string.Format("Player: jewel {0}, gold {1}, heart {2}; {3} slots, units {4}; items {5}", data.GetAsset(AssetType.Jewel), data.GetAsset(AssetType.Gold), data.GetAsset(AssetType.Heart),
 			user.slotCount, string.Join(" ", user.units), string.Join(", ", SingletonMono<Inventory>.Instance.slots.FindAll(s => s.item != null).ConvertAll(s => s.item.name + " lv " + s.item.level + " x" + s.count))));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.gameObject.activeInHierarchy && label.text != "")
