@@ -220,7 +220,7 @@ public static class Util
     #region 시간 비교
     public static string Now()
     {
-        return System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        return Now24();
     }
 
     public static string GetDiffTime(string time, int totalSec)
